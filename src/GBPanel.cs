@@ -6,8 +6,8 @@ using System.Collections.Specialized;
 using System.Collections.Generic;
 using System.Threading;
 
-using CYNERO_Net;
-using CYNERO_Net.GB;
+using ZRM100_Net;
+using ZRM100_Net.GB;
 
 namespace CYNERO
 {

@@ -4,7 +4,7 @@ using System.Text;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using ZRM100.Properties;
+using CYNERO.Properties;
 using ZRM100_Net;
 
 namespace CYNERO
@@ -503,10 +503,6 @@ namespace CYNERO
                 {
                     throw (new Exception("输入的'延时'值必须是大于等于0的整数"));
                 }
-                // This writes the interval into the SleepTime setting, which SettingPanel_Load
-                // shows in the sleep time box.
-                Settings.Default.SleepTime = (ushort)iInterval;
-                Settings.Default.Save();
 
                 WriteLog(MessageType.Info, "开始设置阅读器占空比设置", null);
                 reader.SetDuty((byte)iInterval, iDelay);
