@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CYNERO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RfidReader.Tests
+{
+    /// <summary>
+    /// Drives the program as a user does: FrmMain as Program starts it, over the reader stand-in
+    /// with a tags file written here. Message boxes are read and answered, other modal windows
+    /// handed to OnDialog, and the message loop pumped until a result shows.
+    /// </summary>
+    internal sealed class App : IDisposable
+    {
+        public const string Tags =
+            "ISO 1 E20000000000000000000001\n" +
+            "ISO 2 E20000000000000000000002\n" +
+            "GB  1 A1A1A1A1A1A1A1A1 # comment\n" +
+            "GB  3 B2B2B2B2B2B2B2B2\n" +
+            "GJB 2 C3C3C3C3\n" +
+            "GJB 4 D4D4D4D4\n";
+
+        public readonly FrmMain Main;
+        /// <summary>The texts of the message boxes shown, in order.</summary>
+        public readonly List<string> Messages = new List<string>();
+        /// <summary>How message boxes are answered.</summary>
+        public DialogResult Answer = DialogResult.OK;
+        /// <summary>Called once for each other modal window that opens.</summary>
+        public Action<Form> OnDialog;
+        private readonly System.Windows.Forms.Timer m_timer = new System.Windows.Forms.Timer();
+        private readonly HashSet<Form> m_seen = new HashSet<Form>();
+
+        public App(string tags = Tags, bool freshSettings = true)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, tags);
+            Environment.SetEnvironmentVariable("READER_TAGS", file);
+            if (freshSettings) Settings.Reset();
+            else Settings.Reload();
+
+            Main = new FrmMain();
+            Main.Show();
+            m_timer.Interval = 20;
+            m_timer.Tick += OnTick;
+            m_timer.Start();
+            Pump(100);
+        }
+
+        public static ApplicationSettingsBase Settings
+        {
+            get
+            {
+                Type t = typeof(FrmMain).Assembly.GetType("CYNERO.Properties.Settings");
+                return (ApplicationSettingsBase)t.GetProperty("Default").GetValue(null);
+            }
+        }
+
+        public ZRM100_Net.Reader Reader { get { return Main.Reader; } }
+        public string Log { get { return Get<TextBox>(Main, "txbLog").Text; } }
+
+        public T Panel<T>() where T : Control
+        {
+            T panel = Get<T>(Main, char.ToLower(typeof(T).Name[0]) + typeof(T).Name.Substring(1));
+            Get<TabControl>(Main, "tabMain").SelectedTab = (TabPage)panel.Parent;
+            Pump(50);
+            return panel;
+        }
+
+        /// <summary>A private field of owner, such as a control.</summary>
+        public static T Get<T>(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (f != null) return (T)f.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        public static void SetText(object owner, string name, string text)
+        {
+            Get<Control>(owner, name).Text = text;
+        }
+
+        public static void Check(object owner, string name)
+        {
+            Get<RadioButton>(owner, name).Checked = true;
+        }
+
+        /// <summary>Raises a control's event through its protected On... method.</summary>
+        public static void Raise(Control control, string method, EventArgs e)
+        {
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null,
+                new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+        }
+
+        public void Click(object owner, string button)
+        {
+            Get<Button>(owner, button).PerformClick();
+            Pump(20);
+        }
+
+        public void Open(string portName = "COM3")
+        {
+            SetText(Main, "txbPortName", portName);
+            Click(Main, "btnOpen");
+            Assert.True(Reader.IsOpened, Log);
+        }
+
+        public void SetProtocol(ZRM100_Net.Protocol proto)
+        {
+            Get<ComboBox>(Main, "cmbProtocol").SelectedIndex = (int)proto;
+        }
+
+        /// <summary>Pumps the message loop until done holds, for at most ms.</summary>
+        public void Until(Func<bool> done, int ms = 15000)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (sw.ElapsedMilliseconds > ms) throw new TimeoutException("Log:\n" + Log);
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+        }
+
+        public void Pump(int ms)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            do
+            {
+                Application.DoEvents();
+                Thread.Sleep(5);
+            } while (sw.ElapsedMilliseconds < ms);
+        }
+
+        /// <summary>Waits for the next log line that holds text, written after this call.</summary>
+        public void UntilLogged(string text, Action act)
+        {
+            int from = Log.Length;
+            act();
+            Until(() => Log.IndexOf(text, from, StringComparison.Ordinal) >= 0);
+        }
+
+        /// <summary>Answers the file dialog dlg, when it opens, with fileName.</summary>
+        public void AnswerFileDialog(FileDialog dlg, string fileName)
+        {
+            OnDialog = f =>
+            {
+                Get<ComboBox>(dlg, "fileNameComboBox").Text = fileName;
+                Get<Button>(dlg, "openSaveButton").PerformClick();
+            };
+        }
+
+        private void OnTick(object sender, EventArgs e)
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                if (f == Main || !f.Visible || f is FrmPrompt || !m_seen.Add(f)) continue;
+                if (f.GetType().Name == "MessageBoxForm")
+                {
+                    Messages.Add(Get<string>(f, "msgbox_text"));
+                    f.DialogResult = Answer;
+                }
+                else if (OnDialog != null)
+                {
+                    OnDialog(f);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            m_timer.Stop();
+            m_timer.Dispose();
+            Main.Close();
+            Main.Dispose();
+            Pump(50);
+        }
+    }
+}
