@@ -69,7 +69,8 @@ namespace RfidReader.Tests
 
         public T Panel<T>() where T : Control
         {
-            T panel = Get<T>(Main, char.ToLower(typeof(T).Name[0]) + typeof(T).Name.Substring(1));
+            T panel = (T)typeof(FrmMain).GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                .Single(f => f.FieldType == typeof(T)).GetValue(Main);
             Get<TabControl>(Main, "tabMain").SelectedTab = (TabPage)panel.Parent;
             Pump(50);
             return panel;
@@ -119,6 +120,22 @@ namespace RfidReader.Tests
         public void SetProtocol(ZRM100_Net.Protocol proto)
         {
             Get<ComboBox>(Main, "cmbProtocol").SelectedIndex = (int)proto;
+        }
+
+        /// <summary>Runs a loop inventory of proto until each of its count tags has been read
+        /// twice, then stops it.</summary>
+        public void Inventory(ZRM100_Net.Protocol proto, int count)
+        {
+            SetProtocol(proto);
+            InventoryPanel panel = Panel<InventoryPanel>();
+            Click(panel, "btnInventory");
+            Until(() => Main.TagItems.Length == count && Main.TagItems.All(t => Reads(t) >= 2));
+            UntilLogged("盘点完毕", () => Click(panel, "btnInventory"));
+        }
+
+        public static int Reads(ShowTagItem tag)
+        {
+            return tag.CountsToString().Split('/').Sum(int.Parse);
         }
 
         /// <summary>Pumps the message loop until done holds, for at most ms.</summary>
@@ -173,7 +190,11 @@ namespace RfidReader.Tests
                 }
                 else if (OnDialog != null)
                 {
-                    OnDialog(f);
+                    // Posted, so that the message boxes the handler opens are answered by the
+                    // ticks that follow this one.
+                    Form dialog = f;
+                    Action<Form> handler = OnDialog;
+                    f.BeginInvoke(new Action(() => handler(dialog)));
                 }
             }
         }
