@@ -7,6 +7,19 @@ namespace CYNERO.Properties
     {
         private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
 
+        public Settings()
+        {
+            // Mono's settings provider saves a setting that was not changed as an empty value,
+            // so every setting is marked changed before a save.
+            this.SettingsSaving += delegate
+            {
+                foreach (global::System.Configuration.SettingsProperty p in this.Properties)
+                {
+                    this[p.Name] = this[p.Name];
+                }
+            };
+        }
+
         public static Settings Default
         {
             get { return defaultInstance; }

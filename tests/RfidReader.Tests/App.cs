@@ -44,8 +44,19 @@ namespace RfidReader.Tests
             string file = Path.GetTempFileName();
             File.WriteAllText(file, tags);
             Environment.SetEnvironmentVariable("READER_TAGS", file);
-            if (freshSettings) Settings.Reset();
-            else Settings.Reload();
+            if (freshSettings)
+            {
+                // As at a first start: no saved settings. Mono keeps them in a folder named after
+                // the program, here the test assembly, under the folder of its maker.
+                string data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                foreach (string maker in Directory.GetDirectories(data))
+                    foreach (string saved in Directory.GetDirectories(maker, "RfidReader.Tests_*"))
+                        Directory.Delete(saved, true);
+            }
+            // A new settings object, as at a start, reads each setting when first used.
+            Type settings = typeof(FrmMain).Assembly.GetType("CYNERO.Properties.Settings");
+            settings.GetField("defaultInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
+                SettingsBase.Synchronized((SettingsBase)Activator.CreateInstance(settings)));
 
             Main = new FrmMain();
             Main.Show();
@@ -59,8 +70,8 @@ namespace RfidReader.Tests
         {
             get
             {
-                Type t = typeof(FrmMain).Assembly.GetType("CYNERO.Properties.Settings");
-                return (ApplicationSettingsBase)t.GetProperty("Default").GetValue(null);
+                Type settings = typeof(FrmMain).Assembly.GetType("CYNERO.Properties.Settings");
+                return (ApplicationSettingsBase)settings.GetProperty("Default").GetValue(null);
             }
         }
 

@@ -279,6 +279,8 @@ namespace RfidReader.Tests
                 Assert.True(App.Get<RadioButton>(panel, "rdbScene1").Checked);
                 Assert.Equal("1", App.Get<TextBox>(panel, "txbInvTime").Text);
                 Assert.Equal("7", App.Get<TextBox>(panel, "txbPageLines").Text);
+                // The other settings are kept too.
+                Assert.Equal("255.255.255.0", App.Get<TextBox>(app.Panel<SettingPanel>(), "txbIPMask").Text);
             }
         }
     }
