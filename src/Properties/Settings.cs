@@ -9,8 +9,8 @@ namespace CYNERO.Properties
 
         public Settings()
         {
-            // Mono's settings provider saves a setting that was not changed as an empty value,
-            // so every setting is marked changed before a save.
+            // Mono's settings provider saves a setting that has been neither read nor changed as
+            // an empty value, so every setting is marked changed before a save.
             this.SettingsSaving += delegate
             {
                 foreach (global::System.Configuration.SettingsProperty p in this.Properties)

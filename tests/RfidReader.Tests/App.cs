@@ -49,7 +49,7 @@ namespace RfidReader.Tests
                 // As at a first start: no saved settings. Mono keeps them in a folder named after
                 // the program, here the test assembly, under the folder of its maker.
                 string data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                foreach (string maker in Directory.GetDirectories(data))
+                foreach (string maker in Directory.Exists(data) ? Directory.GetDirectories(data) : new string[0])
                     foreach (string saved in Directory.GetDirectories(maker, "RfidReader.Tests_*"))
                         Directory.Delete(saved, true);
             }
@@ -126,6 +126,20 @@ namespace RfidReader.Tests
             SetText(Main, "txbPortName", portName);
             Click(Main, "btnOpen");
             Assert.True(Reader.IsOpened, Log);
+        }
+
+        /// <summary>The device log, as the device hands it out.</summary>
+        public string DeviceLog()
+        {
+            Reader.Test.ReadLog();
+            string log = "";
+            while (true)
+            {
+                byte len = 200;
+                byte[] data = Reader.Test.GetReadLogResp(ref len, 100);
+                if (len == 0) return log;
+                log += System.Text.Encoding.ASCII.GetString(data, 0, len);
+            }
         }
 
         public void SetProtocol(ZRM100_Net.Protocol proto)

@@ -175,20 +175,7 @@ namespace RfidReader.Tests
                 Assert.True(stayedOpen);
                 Assert.Equal(new[] { "\"x1\"不是有效的整数", "'G'不是十六进制字符" }, app.Messages);
                 Assert.Equal(0, app.Reader.SelectOrSortGet(0).MaskLen);
-                Assert.DoesNotContain("set select", ReadDeviceLog(app.Reader));
-            }
-        }
-
-        internal static string ReadDeviceLog(Reader reader)
-        {
-            reader.Test.ReadLog();
-            string log = "";
-            while (true)
-            {
-                byte len = 200;
-                byte[] data = reader.Test.GetReadLogResp(ref len, 100);
-                if (len == 0) return log;
-                log += System.Text.Encoding.ASCII.GetString(data, 0, len);
+                Assert.DoesNotContain("set select", app.DeviceLog());
             }
         }
 

@@ -147,7 +147,7 @@ namespace RfidReader.Tests
             Assert.Equal(new[] { "固件升级成功" }, m_app.Messages);
             Assert.True(m_app.Reader.IsOpened);
             Assert.EndsWith("firmware " + Path.GetFileName(file) + " 2300 bytes\nleave bootloader\n",
-                InventoryTests.ReadDeviceLog(m_app.Reader));
+                m_app.DeviceLog());
         }
     }
 }
