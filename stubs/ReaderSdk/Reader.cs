@@ -2,7 +2,6 @@
 // the program's calls alone (see README.md). It opens no port and no socket: the reader, its
 // settings, its log, its bootloader and the tags in its field (Field.cs) live in this process.
 using System;
-using System.Collections.Generic;
 using System.Text;
 using GbOps = ZRM100_Net.TagOps<ZRM100_Net.GB.MemBank, ZRM100_Net.GB.LockCfg>;
 using GjbOps = ZRM100_Net.TagOps<ZRM100_Net.GJB.MemBank, ZRM100_Net.GJB.LockCfg>;
