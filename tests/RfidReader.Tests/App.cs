@@ -37,7 +37,8 @@ namespace RfidReader.Tests
         /// <summary>Called once for each other modal window that opens.</summary>
         public Action<Form> OnDialog;
         private readonly System.Windows.Forms.Timer m_timer = new System.Windows.Forms.Timer();
-        private readonly HashSet<Form> m_seen = new HashSet<Form>();
+        /// <summary>The windows answered, with the time of their first answer.</summary>
+        private readonly Dictionary<Form, DateTime> m_seen = new Dictionary<Form, DateTime>();
 
         public App(string tags = Tags, bool freshSettings = true)
         {
@@ -207,8 +208,20 @@ namespace RfidReader.Tests
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
             {
-                if (f == Main || !f.Visible || f is FrmPrompt || !m_seen.Add(f)) continue;
-                if (f.GetType().Name == "MessageBoxForm")
+                if (f == Main || !f.Visible || f is FrmPrompt) continue;
+                bool messageBox = f.GetType().Name == "MessageBoxForm";
+                DateTime first;
+                if (m_seen.TryGetValue(f, out first))
+                {
+                    // A window still open after its answer is answered again, a message box
+                    // as before and any other window with Cancel, so that no test hangs on it.
+                    TimeSpan open = DateTime.Now - first;
+                    if (messageBox && open.TotalSeconds > 1) f.DialogResult = Answer;
+                    else if (open.TotalSeconds > 20) f.DialogResult = DialogResult.Cancel;
+                    continue;
+                }
+                m_seen.Add(f, DateTime.Now);
+                if (messageBox)
                 {
                     Messages.Add(Get<string>(f, "msgbox_text"));
                     f.DialogResult = Answer;
