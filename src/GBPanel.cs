@@ -1568,7 +1568,7 @@ namespace CYNERO
                     Reader reader = this.Reader;
                     if (reader != null)
                     {
-                        reader.ISO.InventoryStop(s_usStopInventoryTimeout);
+                        reader.GB.InventoryStop(s_usStopInventoryTimeout);
                     }
                 }
                 catch (Exception)

@@ -1465,7 +1465,7 @@ namespace CYNERO
 					Reader reader = Reader;
 					if (reader != null)
 					{
-						reader.ISO.InventoryStop(s_usStopInventoryTimeout);
+						reader.GJB.InventoryStop(s_usStopInventoryTimeout);
 					}
 				}
 				catch (Exception)

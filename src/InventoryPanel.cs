@@ -371,6 +371,7 @@ namespace CYNERO
 
 				m_iInvTagCount = 0;
 				m_iInvStartTick = Environment.TickCount;
+				m_iInvTimeMs = 1;
 				while (!StopInventory)
 				{
 					TagItem item;
@@ -457,9 +458,6 @@ namespace CYNERO
 				this.InInventory = false;
 				this.StopInventory = true;
 
-				btnInventory_filter.Enabled = true;
-				btnInventory.Enabled = true;
-
 				try
 				{
 					Reader rd = this.Reader;
@@ -471,6 +469,9 @@ namespace CYNERO
 					}
 				}
 				catch (Exception) { }
+
+				btnInventory_filter.Enabled = true;
+				btnInventory.Enabled = true;
 			}
 			catch { }
 
@@ -728,6 +729,7 @@ namespace CYNERO
 
 				int index = 0;
 
+				lock (m_tags)
 				foreach (ShowTagItem item in m_tags2)
 				{
 					sb.Length = 0;

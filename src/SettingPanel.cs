@@ -639,7 +639,7 @@ namespace CYNERO
                 // 255 back to 0 by byte arithmetic; file blocks after the header are numbered 1,
                 // 2, 3 and so on.
                 byte btIndex = 0x01;
-                using (FileStream fs = new FileStream(fileName, System.IO.FileMode.Open))
+                using (FileStream fs = new FileStream(fileName, System.IO.FileMode.Open, FileAccess.Read))
                 {
                     //ModemStart，等待对面发送大写C
                     reader.Update(0xC0, 0, null, 15000, true);
@@ -707,7 +707,8 @@ namespace CYNERO
                 //退出BootLoader
                 Thread.Sleep(3000);
                 // Reconnecting after the 3 s wait uses the same pattern as before the upload; the
-                // serial branch returns as soon as the exit command is acknowledged.
+                // serial branch returns as soon as the exit command is acknowledged, and throws when
+                // it is not within 5 s.
                 if (reader.IsOpenedAsCom)
                 {
                     string portName = reader.PortName;
@@ -721,6 +722,7 @@ namespace CYNERO
                             return;
                         }
                     } while ((Environment.TickCount - tick) < 5000);
+                    throw (new TimeoutException("读写器退出BootLoader超时"));
                 }
                 else if (reader.IsOpenedAsNetwork)
                 {

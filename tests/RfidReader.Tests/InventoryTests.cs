@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CYNERO;
 using Xunit;
@@ -243,6 +244,26 @@ namespace RfidReader.Tests
                 Assert.Empty(App.Get<ListView>(panel, "lsvTags").Items);
                 Assert.Equal("00000", App.Get<Label>(panel, "lblInvCount").Text);
                 Assert.Empty(app.Main.TagItems);
+            }
+        }
+
+        [Fact]
+        public void TheListIsExportedWhileARunStillAddsTags()
+        {
+            // So many tags that the run's first round still adds to the list during the export.
+            string tags = string.Concat(Enumerable.Range(0, 50000).Select(i => "ISO 1 " + i.ToString("X8") + "\n"));
+            using (App app = new App(tags))
+            {
+                app.Open();
+                InventoryPanel panel = app.Panel<InventoryPanel>();
+                string file = Path.GetTempFileName();
+                app.Click(panel, "btnInventory");
+                app.Until(() => app.Main.TagItems.Length > 0);
+                typeof(InventoryPanel).GetMethod("SaveTags", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(panel, new object[] { file });
+                app.UntilLogged("盘点完毕", () => app.Click(panel, "btnInventory"));
+
+                Assert.True(File.ReadAllLines(file).Length > 1);
             }
         }
 
