@@ -764,7 +764,7 @@ namespace CYNERO
 			this.Controls.Add(this.groupBox25);
 			this.Name = "GJBPanel";
 			this.Size = new System.Drawing.Size(780, 470);
-			this.Load += new System.EventHandler(this.GBPanel_Load);
+			this.Load += new System.EventHandler(this.GJBPanel_Load);
 			this.groupBox25.ResumeLayout(false);
 			this.groupBox25.PerformLayout();
 			this.groupBox21.ResumeLayout(false);

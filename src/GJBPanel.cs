@@ -83,7 +83,7 @@ namespace CYNERO
 			InitializeComponent();
 		}
 
-		private void GBPanel_Load(object sender, EventArgs e)
+		private void GJBPanel_Load(object sender, EventArgs e)
 		{
 			try
 			{

@@ -138,7 +138,7 @@ namespace CYNERO
 			this.InitializeComponent();
 		}
 
-		private void EpcPanel_Load(object sender, EventArgs e)
+		private void InventoryPanel_Load(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1736,7 +1736,7 @@ namespace CYNERO
             this.Controls.Add(this.label1);
             this.Name = "InventoryPanel";
             this.Size = new System.Drawing.Size(884, 364);
-            this.Load += new System.EventHandler(this.EpcPanel_Load);
+            this.Load += new System.EventHandler(this.InventoryPanel_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
