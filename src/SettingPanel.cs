@@ -216,7 +216,7 @@ namespace CYNERO
                 }
                 // The value is checked as an int before the byte cast, so an input such as 300 is
                 // rejected instead of wrapping to 44.
-                int iTempLimit = (int)Util.NumberFromString(s);
+                int iTempLimit = Util.NumberFromString(s);
                 if (iTempLimit < 50 || iTempLimit > 90)
                 {
                     throw (new Exception("输入的'温度阈值'值必须是50~90（包括50和90）之间的整数"));
@@ -397,7 +397,7 @@ namespace CYNERO
                 {
                     throw (new Exception("请输入'空闲时间'"));
                 }
-                int iTime = (int)Util.NumberFromString(s);
+                int iTime = Util.NumberFromString(s);
                 // Zero is allowed as its own value, and any other value must be between 30 and
                 // 18000 seconds, so it always fits the ushort cast.
                 if (iTime != 0 && (iTime < 30 || iTime > 18000))
@@ -485,7 +485,7 @@ namespace CYNERO
                 {
                     throw (new Exception("请输入'间隔'"));
                 }
-                int iInterval = (int)Util.NumberFromString(sInterval);
+                int iInterval = Util.NumberFromString(sInterval);
                 // The interval must fit in one byte for SetDuty, so 0 and anything above 255 are
                 // rejected.
                 if (iInterval < 1 || iInterval > 255)
@@ -498,7 +498,7 @@ namespace CYNERO
                 {
                     throw (new Exception("请输入'延时'"));
                 }
-                int iDelay = (int)Util.NumberFromString(sDelay);
+                int iDelay = Util.NumberFromString(sDelay);
                 if (iDelay < 0)
                 {
                     throw (new Exception("输入的'延时'值必须是大于等于0的整数"));
