@@ -20,10 +20,9 @@ namespace CYNERO
         {
             get
             {
-                FrmMain o = m_owner;
-                if (o != null)
+                if (m_owner != null)
                 {
-                    return o.Reader;
+                    return m_owner.Reader;
                 }
                 return null;
             }
@@ -1744,10 +1743,9 @@ namespace CYNERO
 
         private void WriteLog(MessageType type, String msg, Exception ex)
         {
-            FrmMain owner = m_owner;
-            if (owner != null)
+            if (m_owner != null)
             {
-                owner.WriteLog(type, msg, ex);
+                m_owner.WriteLog(type, msg, ex);
             }
         }
     }

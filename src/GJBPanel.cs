@@ -944,8 +944,7 @@ namespace CYNERO
 				}
 				else
 				{
-					int iSel = txb.SelectionStart;
-					int iSpace = iSel;
+					int iSpace = txb.SelectionStart;
 					txb.Text = Util.FormatHexString(sTag, ref iSpace);
 					txb.SelectionStart = iSpace;
 					txb.SelectionLength = 0;
@@ -1008,18 +1007,16 @@ namespace CYNERO
 
 		private void ReadTagThread()
 		{
-            Reader reader;
-            ShowTagItem tagItem;
             byte btResult = 0;
 			try
 			{
-                reader = Reader;
+                Reader reader = Reader;
                 if (reader == null)
                 {
                     DoStopOperation();
                     return;
                 }
-                tagItem = m_tagItem;
+                ShowTagItem tagItem = m_tagItem;
                 if (tagItem != null && tagItem.Code.Length < 32)
                 {
                     // The mask length is given in bits, so a 12-byte code becomes a 96-bit mask.

@@ -703,7 +703,6 @@ namespace CYNERO
 		private void UpdatePageIndex()
 		{
 			int total_lines = m_tags.Count;
-			int pages = total_lines / m_iPageLines;
 			if (total_lines == 0) { m_iPageIndex = 0; return; }
 			if (m_iPageIndex < 0) { m_iPageIndex = 0; return; }
 			if (m_iPageIndex > total_lines) m_iPageIndex = total_lines - 1;
