@@ -1113,17 +1113,17 @@ namespace CYNERO
 
                 reader.GB.ReadTag(m_arrPwd, m_membank, m_usWordPtr, m_btWordCount);
 
-                // btAnt and buf are passed to GetReadResp and then handed to ShowTagResp. The
-                // antenna value passed by ref is updated per response, and buf holds up to 256
+                // btDataLen and buf are passed to GetReadResp and then handed to ShowTagResp. The
+                // data length passed by ref is updated per response, and buf holds up to 256
                 // bytes of read data.
-                Byte btAnt = 1;
+                Byte btDataLen = 1;
                 byte[] buf = new byte[256];
                 while (!StopOperation)
                 {
                     TagRespItem resp;
                     try
                     {
-                        resp = reader.GB.GetReadResp(ref btAnt, buf, 1000);
+                        resp = reader.GB.GetReadResp(ref btDataLen, buf, 1000);
                     }
                     catch (ReaderException ex)
                     {
@@ -1170,11 +1170,11 @@ namespace CYNERO
                         RespKey key = new RespKey(1, resp.Code);
                         if (m_tags.TryGetValue(key, out item))
                         {
-                            item.IncCount(resp, btAnt, buf);
+                            item.IncCount(resp, btDataLen, buf);
                         }
                         else
                         {
-                            item = new ShowTagResp(1, resp, btAnt, buf);
+                            item = new ShowTagResp(1, resp, btDataLen, buf);
                             m_tags.Add(key, item);
                         }
                     }

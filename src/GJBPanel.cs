@@ -1007,7 +1007,7 @@ namespace CYNERO
 
 		private void ReadTagThread()
 		{
-            byte btResult = 0;
+            byte btDataLen = 0;
 			try
 			{
                 Reader reader = Reader;
@@ -1039,7 +1039,7 @@ namespace CYNERO
                         // Waits up to 1000 ms per response. arrData is reused for every response
                         // and is read by IncCount or the ShowTagResp constructor before the next
                         // call overwrites it.
-                        respItem = reader.GJB.GetReadResp(ref btResult, arrData, 1000);
+                        respItem = reader.GJB.GetReadResp(ref btDataLen, arrData, 1000);
 					}
 					catch (ReaderException ex)
 					{
@@ -1084,11 +1084,11 @@ namespace CYNERO
                             RespKey key = new RespKey(1, respItem.Code);
                             if (m_tags.TryGetValue(key, out item))
                             {
-                                item.IncCount(respItem, btResult, arrData);
+                                item.IncCount(respItem, btDataLen, arrData);
                             }
                             else
                             {
-                                item = new ShowTagResp(1, respItem, btResult, arrData);
+                                item = new ShowTagResp(1, respItem, btDataLen, arrData);
                                 m_tags.Add(key, item);
                             }
                         }
