@@ -7,7 +7,7 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using System.Collections.Specialized; // 新增，用于 BitVector32
+using System.Collections.Specialized; // 用于 BitVector32
 using ZRM100_Net;
 
 namespace CYNERO
@@ -130,8 +130,8 @@ namespace CYNERO
 			}
 		}
 
-		private SelectSortParam[] m_SelectSortParam = new SelectSortParam[3]; // 新增：保存GB匹配参数（临时存储）
-		private QueryParam[] m_QueryParam = new QueryParam[3]; // 新增QueryParam声明
+		private SelectSortParam[] m_SelectSortParam = new SelectSortParam[3]; // 保存匹配参数（临时存储）
+		private QueryParam[] m_QueryParam = new QueryParam[3];
 
         public InventoryPanel()
 		{
@@ -995,7 +995,7 @@ namespace CYNERO
 			// write select before query. Any failed step shows a message and skips the rest, and
 			// cancelling leaves the device untouched.
 			byte proto = 0; // ISO固定
-			// 1. 直接调用实时读取方法（确保参数同步）
+			// 直接调用实时读取方法（确保参数同步）
 			try
 			{
 				Reader rd = Reader;
@@ -1007,7 +1007,7 @@ namespace CYNERO
 				MessageBox.Show(this, "获取ISO select参数失败：" + ex.Message, Text);
 				return;
 			}
-			// 2. 读取 query 参数
+			// 读取 query 参数
 			try
 			{
 				Reader rd = Reader;
@@ -1020,7 +1020,7 @@ namespace CYNERO
 				return;
 			}
 
-			// 4. 打开对话框并同步参数
+			// 打开对话框并同步参数
 			try
 			{
 				using (var dlg = new FrmIsoSelect(m_SelectSortParam[proto], m_QueryParam[proto]))
@@ -1040,7 +1040,7 @@ namespace CYNERO
 				return;
 			}
 		
-			// 3. 设置 select 参数到设备
+			// 设置 select 参数到设备
 			try
 			{
 				Reader rd = Reader;
@@ -1052,7 +1052,7 @@ namespace CYNERO
 				MessageBox.Show(this, "设置ISO select参数失败：" + ex.Message, Text);
 				return;
 			}
-			// 5. 设置 query 参数到设备
+			// 设置 query 参数到设备
 			try
 			{
 				Reader rd = Reader;
@@ -1068,7 +1068,7 @@ namespace CYNERO
 		private void btnGBSort_Click(object sender, EventArgs e)
 		{
 			byte proto = 1; // GB协议
-			// 1. 直接调用实时读取方法（确保参数同步）
+			// 直接调用实时读取方法（确保参数同步）
 			try
 			{
 				Reader rd = Reader;
@@ -1081,7 +1081,7 @@ namespace CYNERO
 				MessageBox.Show(this, "获取GB sort参数失败：" + ex.Message, Text);
 				return;
 			}
-			// 2. 读取 query 参数
+			// 读取 query 参数
 			try
 			{
 				Reader rd = Reader;
@@ -1094,7 +1094,7 @@ namespace CYNERO
 				return;
 			}
 
-			// 4. 打开对话框并同步参数
+			// 打开对话框并同步参数
 			try
 			{
 				using (var dlg = new FrmGbSort(proto, m_SelectSortParam[proto], m_QueryParam[proto]))
@@ -1111,7 +1111,7 @@ namespace CYNERO
 				return;
 			}
 
-			// 3. 设置 select 参数到设备
+			// 设置 select 参数到设备
 			try
 			{
 				Reader rd = Reader;
@@ -1123,7 +1123,7 @@ namespace CYNERO
 				MessageBox.Show(this, "设置GB sort参数失败：" + ex.Message, Text);
 				return;
 			}
-			// 5. 设置 query 参数到设备
+			// 设置 query 参数到设备
 			try
 			{
 				Reader rd = Reader;
@@ -1140,7 +1140,7 @@ namespace CYNERO
 		{
 			// GJB shares the GB dialog, and the protocol byte passed in selects the slot.
 			byte proto = 2; // GJB协议
-			// 1. 直接调用实时读取方法（确保参数同步）
+			// 直接调用实时读取方法（确保参数同步）
 			try
 			{
 				Reader rd = Reader;
@@ -1152,7 +1152,7 @@ namespace CYNERO
 				MessageBox.Show(this, "获取GB sort参数失败：" + ex.Message, Text);
 				return;
 			}
-			// 2. 读取 query 参数
+			// 读取 query 参数
 			try
 			{
 				Reader rd = Reader;
@@ -1165,7 +1165,7 @@ namespace CYNERO
 				return;
 			}
 
-			// 4. 打开对话框并同步参数
+			// 打开对话框并同步参数
 			try
 			{
 				using (var dlg = new FrmGbSort(proto, m_SelectSortParam[proto], m_QueryParam[proto]))
@@ -1182,7 +1182,7 @@ namespace CYNERO
 				return;
 			}
 
-			// 3. 设置 select 参数到设备
+			// 设置 select 参数到设备
 			try
 			{
 				Reader rd = Reader;
@@ -1194,7 +1194,7 @@ namespace CYNERO
 				MessageBox.Show(this, "设置GB sort参数失败：" + ex.Message, Text);
 				return;
 			}
-			// 5. 设置 query 参数到设备
+			// 设置 query 参数到设备
 			try
 			{
 				Reader rd = Reader;
